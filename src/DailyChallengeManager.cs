@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DailyChallengeManager : MonoBehaviour
+{
+    public void SetUp()
+    {
+        Controller.Instance.SetUpPlayerPassedDataDaily(PrefInfo.GetLastPlayerPassedDataDaily());
+    }
+}

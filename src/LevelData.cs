@@ -1,0 +1,5 @@
+public class LevelData
+{
+    public int level;
+    public GameMode mode;
+}
