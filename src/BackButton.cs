@@ -55,10 +55,13 @@ public class BackButton : MonoBehaviour
 
     IEnumerator Set(OnBack listenner)
     {
-        // Contains is checked before this delayed push, so the same listener set up twice within
-        // one frame is pushed twice.
+        // Contains is checked again at this delayed push, so the same listener set up twice within
+        // one frame is pushed once.
         yield return null;
-        listenners.Push(listenner);
+        if (!listenners.Contains(listenner))
+        {
+            listenners.Push(listenner);
+        }
     }
 
     public void Done()

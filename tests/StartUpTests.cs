@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -12,18 +11,41 @@ using Xunit;
 /// </summary>
 public abstract class GameTest
 {
-    protected readonly StringWriter output = new StringWriter();
+    readonly StringWriter output = new StringWriter();
+    protected Scene scene;
 
     protected GameTest()
     {
         Console.SetOut(output);
     }
 
-    protected string Printed()
+    protected void Start(params string[] prefs)
     {
+        scene = new Scene(prefs);
+    }
+
+    /// <summary>
+    /// Runs the commands, as the example reads them, and returns what was printed since the last call.
+    /// </summary>
+    protected string Run(params string[] commands)
+    {
+        foreach (string command in commands)
+        {
+            scene.Run(command);
+        }
         string text = output.ToString();
         output.GetStringBuilder().Clear();
         return text;
+    }
+
+    protected bool Active(string name)
+    {
+        return scene.objects[name].activeInHierarchy;
+    }
+
+    protected string Text(string name)
+    {
+        return scene.objects[name].GetComponent<UnityEngine.UI.Text>().text;
     }
 }
 
@@ -32,12 +54,12 @@ public class StartUpTests : GameTest
     [Fact]
     public void StartUpShowsTheMenuAndLoadsTheSavedData()
     {
-        Scene scene = new Scene("LastPlayerPassedDataDaily=[7,3]", "TotalUnlockedLevel_hardest=5", "TotalFinishedLevel_challenge=2");
-        scene.Run("show");
-        string printed = Printed();
+        Start("LastPlayerPassedDataDaily=[7,3]", "TotalUnlockedLevel_hardest=5", "TotalFinishedLevel_challenge=2");
+        string printed = Run("show");
         Assert.Contains("\nTitle\n", printed);
         Assert.Contains("ChapterText: NORMAL 1\n", printed);
         Assert.DoesNotContain("GameController", printed);
+        Assert.DoesNotContain("PremiumPanel", printed);
         Assert.Contains("MUSIC theme\n", printed);
         Assert.Contains("OPEN URL " + Controller.GetStoreLink(), printed);
         Assert.All(PrefInfo.modeName, mode => Assert.True(PlayerPrefs.HasKey("TotalUnlockedLevel_" + mode)));
@@ -53,7 +75,7 @@ public class StartUpTests : GameTest
     [InlineData("LastUnlockedLevelsData=oops", new[] { 0, 40, 80, 120, 160, 200, 250, 300, 350 })]
     public void HardestChaptersComeFromTheSavedJsonElseTheDefault(string pref, int[] expected)
     {
-        new Scene(pref);
+        Start(pref);
         Assert.Equal(expected, Controller.hardestModeUnlockedLevels);
     }
 }
