@@ -66,7 +66,8 @@ public class Scene
         GameObject menu = Make("MenuController");
         Text play = Label("PlayText", menu, "PLAY");
         Text shop = Label("ShopText", menu, "SHOP");
-        Add<LanguageManager>(managers, ("components", new[] { Add<LanguageComponent>(play.gameObject), Add<LanguageComponent>(shop.gameObject) }));
+        Add<LanguageManager>(managers, ("components", new[] { Add<LanguageComponent>(play.gameObject, ("translations", new[] { "PLAY", "JOUER" })),
+            Add<LanguageComponent>(shop.gameObject, ("translations", new[] { "SHOP", "BOUTIQUE" })) }));
         GameObject chapterLock = Make("ChapterLockPanel", menu, false);
         ChapterLockPanel chapterLockPanel = Add<ChapterLockPanel>(chapterLock, ("text", Label("LockText", chapterLock)), ("normalModeBtn", Make("NormalModeButton", chapterLock)));
         MenuController menuController = Add<MenuController>(menu, ("chapterText", Label("ChapterText", menu)), ("chapterLockPanel", chapterLockPanel));

@@ -409,8 +409,8 @@ public class Controller : MonoBehaviour
     public void SetUpPlayerPassedDataDaily(string value)
     {
         Debug.Log("DONE SETTING Data");
-        // This parses with the hardest-mode default json as its fallback.
-        dailyPlayerPassedTotal = GetValue(value, json);
+        // This parses with the daily default json_daily as its fallback.
+        dailyPlayerPassedTotal = GetValue(value, json_daily);
     }
 
     /// <summary>

@@ -5,10 +5,14 @@ public class LanguageComponent : MonoBehaviour
 {
     Text text;
 
+    /// <summary>
+    /// One text per language, in the picker's order.
+    /// </summary>
+    public string[] translations;
 
     void Start()
     {
-
+        text = GetComponent<Text>();
     }
 
 

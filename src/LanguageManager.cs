@@ -18,7 +18,7 @@ public class LanguageManager : MonoBehaviour
     {
         for (int i = 0; i < components.Length; i++)
         {
-            components[i].Change(string.Empty);
+            components[i].Change(components[i].translations[id]);
         }
 
     }

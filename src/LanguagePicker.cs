@@ -21,7 +21,7 @@ public class LanguagePicker : MonoBehaviour
 
     public void Select(int index)
     {
-
+        LanguageManager.Instance.SetLanguage(index);
     }
 
 }

@@ -26,13 +26,6 @@ public class PlayingTests : GameTest
         Assert.Equal("1 HINT", Text("RewardText"));
     }
 
-    [Fact]
-    public void NoInterstitialWithoutAds()
-    {
-        Start("UsingAd=0");
-        Assert.DoesNotContain("AD interstitial", Run("play normal 12"));
-    }
-
     [Theory]
     [InlineData("halloween", 160, false)]
     [InlineData("halloween", 161, true)]
@@ -107,7 +100,7 @@ public class PlayingTests : GameTest
     public void BackToTheMenuPlaysTheSelectedModesMusic(string mode, string music)
     {
         Start("TotalUnlockedLevel_normal=161", "UsingAd=0");
-        Run("click MenuController Select " + mode + " 0", "play " + mode + " 95");
+        Assert.DoesNotContain("AD interstitial", Run("click MenuController Select " + mode + " 0", "play " + mode + " 95"));
         Assert.Contains("MUSIC " + music + "\n", Run("key escape"));
         Assert.False(Active("PremiumPanel"));
     }

@@ -19,9 +19,13 @@ public abstract class GameTest
         Console.SetOut(output);
     }
 
-    protected void Start(params string[] prefs)
+    /// <summary>
+    /// Starts the game from a fresh scene and returns what its first second printed.
+    /// </summary>
+    protected string Start(params string[] prefs)
     {
         scene = new Scene(prefs);
+        return Run();
     }
 
     /// <summary>
@@ -54,8 +58,7 @@ public class StartUpTests : GameTest
     [Fact]
     public void StartUpShowsTheMenuAndLoadsTheSavedData()
     {
-        Start("LastPlayerPassedDataDaily=[7,3]", "TotalUnlockedLevel_hardest=5", "TotalFinishedLevel_challenge=2");
-        string printed = Run("show");
+        string printed = Start("LastPlayerPassedDataDaily=[7,3]", "TotalUnlockedLevel_hardest=5", "TotalFinishedLevel_challenge=2") + Run("show");
         Assert.Contains("\nTitle\n", printed);
         Assert.Contains("ChapterText: NORMAL 1\n", printed);
         Assert.DoesNotContain("GameController", printed);
