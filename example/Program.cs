@@ -33,6 +33,7 @@ public class Scene
     /// </summary>
     public Scene(params string[] prefs)
     {
+        // A fresh load clears the scene and the statics a loaded scene sets, as Unity's reload does.
         PlayerLoop.Clear();
         BackButton.Instance = null;
         PlayerPrefs.DeleteAll();

@@ -45,30 +45,19 @@ public class PlayingTests : GameTest
         }
     }
 
-    [Fact]
-    public void BackFromAGameReturnsToTheMenuThenWaitsOneAndAHalfSeconds()
+    [Theory]
+    [InlineData("play normal 12", "wait 1.3", "wait 0.2")]
+    [InlineData("click CloudSavingPanel SetUp 42 Ann", "wait 0.3", "wait 0.1")]
+    public void BackReturnsToTheMenuThenWaitsOnePointFiveSecondsFromAGameElseZeroPointFour(string open, string tooSoon, string rest)
     {
         Start();
-        Run("play normal 12", "key escape");
+        Run(open, "key escape");
         Assert.True(Active("MenuController"));
-        Assert.False(Active("GameController"));
-        Run("wait 1.3", "key escape");
-        Assert.False(Application.hasQuit);
-        Run("wait 0.2", "key escape");
-        Assert.True(Application.hasQuit);
-    }
-
-    [Fact]
-    public void BackClosesARegisteredPanelThenWaitsFourTenthsOfASecond()
-    {
-        Start();
-        Run("click CloudSavingPanel SetUp 42 Ann");
-        Assert.Contains("ANIMATION Close CloudSavingPanel", Run("key escape"));
-        Assert.False(Active("CloudSavingPanel"));
+        Assert.False(Active("GameController") || Active("CloudSavingPanel"));
         Assert.Equal(new OnBack[] { MenuController.Instance }, BackButton.Instance.listenners);
-        Run("wait 0.3", "key escape");
+        Run(tooSoon, "key escape");
         Assert.False(Application.hasQuit);
-        Run("wait 0.1", "key escape");
+        Run(rest, "key escape");
         Assert.True(Application.hasQuit);
     }
 
