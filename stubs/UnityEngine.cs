@@ -52,7 +52,7 @@ namespace UnityEngine
         {
             foreach (Component component in components.ToList())
             {
-                component.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes)?.Invoke(component, null);
+                PlayerLoop.Invoke(component, method);
             }
         }
     }
@@ -305,12 +305,15 @@ namespace UnityEngine
             }
         }
 
-        static void Invoke(MonoBehaviour behaviour, string method)
+        /// <summary>
+        /// Calls the target's method of that name with no parameters, public or not, where it has one.
+        /// </summary>
+        internal static void Invoke(Component target, string method)
         {
-            MethodInfo info = behaviour.GetType().GetMethod(method, Flags, Type.EmptyTypes);
+            MethodInfo info = target.GetType().GetMethod(method, Flags, Type.EmptyTypes);
             if (info != null)
             {
-                ((Action)info.CreateDelegate(typeof(Action), behaviour))();
+                ((Action)info.CreateDelegate(typeof(Action), target))();
             }
         }
     }
