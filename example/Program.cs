@@ -65,10 +65,12 @@ public class Scene
         Add<CloudSavingController>(managers);
 
         GameObject menu = Make("MenuController");
+        GameObject gameUI = Make("GameUI", null, false);
         Text play = Label("PlayText", menu, "PLAY");
         Text shop = Label("ShopText", menu, "SHOP");
         Add<LanguageManager>(managers, ("components", new[] { Add<LanguageComponent>(play.gameObject, ("translations", new[] { "PLAY", "JOUER" })),
-            Add<LanguageComponent>(shop.gameObject, ("translations", new[] { "SHOP", "BOUTIQUE" })) }));
+            Add<LanguageComponent>(shop.gameObject, ("translations", new[] { "SHOP", "BOUTIQUE" })),
+            Add<LanguageComponent>(Label("RetryText", gameUI, "RETRY").gameObject, ("translations", new[] { "RETRY", "REJOUER" })) }));
         GameObject chapterLock = Make("ChapterLockPanel", menu, false);
         ChapterLockPanel chapterLockPanel = Add<ChapterLockPanel>(chapterLock, ("text", Label("LockText", chapterLock)), ("normalModeBtn", Make("NormalModeButton", chapterLock)));
         MenuController menuController = Add<MenuController>(menu, ("chapterText", Label("ChapterText", menu)), ("chapterLockPanel", chapterLockPanel));
@@ -88,7 +90,6 @@ public class Scene
         Add<SaleManagement>(sale, ("salePremiumObjs", new[] { badge, salePrice }), ("salePremiumTexts", new[] { Label("SaleText", badge) }),
             ("premiumPriceText", Label("PriceText", salePrice)), ("premiumOriginalPriceText", Label("OriginalPriceText", salePrice)), ("premiumPriceObj", Make("PremiumPrice", sale)));
 
-        GameObject gameUI = Make("GameUI", null, false);
         GameUI ui = Add<GameUI>(gameUI, ("levelText", Label("LevelText", gameUI)));
         GameObject message = Make("MessagePanel", null, false);
         GameObject present = Closing(Make("PresentBox", null, false));

@@ -21,6 +21,11 @@ public class LanguageComponent : MonoBehaviour
     /// </summary>
     public void Change(string text)
     {
+        // A text whose object has not been shown yet has not run Start.
+        if (this.text == null)
+        {
+            this.text = GetComponent<Text>();
+        }
         this.text.text = text;
     }
 }

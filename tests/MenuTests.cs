@@ -76,6 +76,7 @@ public class MenuTests : GameTest
         Run("click LanguagePicker Select 1");
         Assert.Equal("JOUER", Text("PlayText"));
         Assert.Equal("BOUTIQUE", Text("ShopText"));
+        Assert.Equal("REJOUER", Text("RetryText"));
     }
 
     [Fact]
