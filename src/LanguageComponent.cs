@@ -12,7 +12,7 @@ public class LanguageComponent : MonoBehaviour
 
     void Start()
     {
-        text = GetComponent<Text>();
+
     }
 
 
@@ -21,7 +21,7 @@ public class LanguageComponent : MonoBehaviour
     /// </summary>
     public void Change(string text)
     {
-        // A text whose object has not been shown yet has not run Start.
+        // Taken on first use: Start does not run until the object is first shown.
         if (this.text == null)
         {
             this.text = GetComponent<Text>();
