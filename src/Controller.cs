@@ -141,7 +141,7 @@ public class Controller : MonoBehaviour
         for (int modeInt = 0; modeInt < TOTAL_MODE; modeInt++)
         {
             GameMode mode = (GameMode)modeInt;
-            if (!PlayerPrefs.HasKey("TotalUnlockedLevel_" + PrefInfo.modeName[(int)mode]))
+            if (!PlayerPrefs.HasKey("TotalUnlockedLevel_" + PrefInfo.modeName[modeInt]))
             {
                 PrefInfo.SetTotalUnlockedLevel(PrefInfo.GetTotalFinishedLevel(mode), mode);
             }
@@ -237,7 +237,7 @@ public class Controller : MonoBehaviour
             // 161, 160 unlocked still blocks.
             if (PrefInfo.GetTotalUnlockedLevel(GameMode.normal) <= EVENT_MODE_UNLOCK_LEVEL - 1)
             {
-                Instance.messagePanel.SetUp(string.Format("COMPLETE <size=22><color=#FFAA3B>LEVEL {0}</color></size><size=15><color=#686868>\nin NORMAL MODE TO UNLOCK</color></size>", EVENT_MODE_UNLOCK_LEVEL + string.Empty), "Come back later", "Thank you");
+                Instance.messagePanel.SetUp(string.Format("COMPLETE <size=22><color=#FFAA3B>LEVEL {0}</color></size><size=15><color=#686868>\nin NORMAL MODE TO UNLOCK</color></size>", EVENT_MODE_UNLOCK_LEVEL), "Come back later", "Thank you");
                 Instance.messagePanel.Active();
                 // After the message closes, the menu is hot-started again instead of opening the
                 // game.
@@ -247,11 +247,10 @@ public class Controller : MonoBehaviour
         }
         if (levelData.mode.Equals(GameMode.challenge))
         {
-            // This duplicates the event gate with a literal 160/161, so it must be kept in step
-            // with EVENT_MODE_UNLOCK_LEVEL by hand.
-            if (PrefInfo.GetTotalUnlockedLevel(GameMode.normal) <= 160)
+            // The daily challenge has the same gate as the event modes.
+            if (PrefInfo.GetTotalUnlockedLevel(GameMode.normal) <= EVENT_MODE_UNLOCK_LEVEL - 1)
             {
-                Instance.messagePanel.SetUp("COMPLETE <size=22><color=#FFAA3B>LEVEL 161</color></size><size=15><color=#686868>\nin NORMAL MODE TO UNLOCK</color></size>", "Come back later", "Thank you");
+                Instance.messagePanel.SetUp(string.Format("COMPLETE <size=22><color=#FFAA3B>LEVEL {0}</color></size><size=15><color=#686868>\nin NORMAL MODE TO UNLOCK</color></size>", EVENT_MODE_UNLOCK_LEVEL), "Come back later", "Thank you");
                 Instance.messagePanel.Active();
                 StartCoroutine(WaitForMessage());
                 return;
