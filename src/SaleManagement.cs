@@ -26,12 +26,12 @@ public class SaleManagement : MonoBehaviour
 
     void DelayStart()
     {
-        decimal price  = MasterControl.Instance.GetItemPrice(4);
+        decimal originalPrice = MasterControl.Instance.GetItemPrice(4);
 
-        decimal price2 = MasterControl.Instance.GetItemPrice(3);
+        decimal salePrice = MasterControl.Instance.GetItemPrice(3);
 
-        Debug.Log(price + " " + price2);
-        Debug.Log(price + " " + price2 + " " + price / price2);
+        Debug.Log(originalPrice + " " + salePrice);
+        Debug.Log(originalPrice + " " + salePrice + " " + originalPrice / salePrice);
     }
 
     /// <summary>
